@@ -301,7 +301,7 @@ public class Adunion4Unity
 
 	public void RecordTimes ()
 	{
-		PlayerPrefs.SetInt ("PLAYTIMES", PlayerPrefs.GetInt ("PLAYTIMES", 1) + 1);
+		PlayerPrefs.SetInt ("PLAYTIMES", PlayerPrefs.GetInt ("PLAYTIMES", 0) + 1);
 	}
 
 	public void SetFreeGun(GameObject cashButtonObj,GameObject goldButtonObj,GameObject orLabelObj){
