@@ -10,14 +10,8 @@ class Program
 		ad.ShowFirst ();
 		ad.ShowInterValAd ("2");	// skipped on the first play
 
-		// a reward video, asked for from the video icon
 		callBack.SetCallback (() => ad.ShowVideoRewardDlg (100));
-		ad.ShowVideoIcon ();
-		Touch (100, 200);
-		if (ad.CheckInVideoIconArea ()) {
-			ad.ShowVideoAd ("1");
-		}
-		ad.HiddenVideoIcon ();
+		ad.ShowVideoAd ("1");
 
 		AdPayCallback.Instance.SetCallback ((payid, payStr) => Debug.Log ("+++ game: paid " + payid + " " + payStr));
 		ad.Pay (3, "gems");

@@ -1,5 +1,5 @@
-// Stand-ins for the Java side on the phone: Unity's player, the ad SDK and the pay SDK, as C# classes of the
-// Java classes' full names, with the static members that Adunion4Unity calls. They print what they would do.
+// Stand-ins for the Java side: Unity's player, the ad SDK and the pay SDK, under the Java classes' full names.
+// They print what they would do.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -72,7 +72,6 @@ namespace com.oldsdkcall
 
 		public static void showVideoIcon (string imgName, string position, int x, int y, int w, int h, bool animation)
 		{
-			Debug.Log ("+++ UnityCallOld showVideoIcon: " + imgName);
 			icon = new [] { x, y, w, h };
 		}
 

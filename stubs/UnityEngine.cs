@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation)
 		{
 			GameObject copy = original.Copy ();
-			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;
@@ -26,10 +25,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
-
-		public Transform transform {
-			get { return gameObject.transform; }
-		}
 
 		public T GetComponent<T> () where T : Component
 		{
@@ -151,11 +146,8 @@ namespace UnityEngine
 		public Transform parent {
 			get { return mParent; }
 			set {
-				if (mParent != null)
-					mParent.children.Remove (this);
 				mParent = value;
-				if (value != null)
-					value.children.Add (this);
+				value.children.Add (this);
 			}
 		}
 
@@ -193,7 +185,6 @@ namespace UnityEngine
 		}
 	}
 
-	// kept in memory for the run
 	public static class PlayerPrefs
 	{
 		private static Dictionary<string, object> prefs = new Dictionary<string, object> ();
