@@ -5,7 +5,7 @@ public class Adunion4Unity
 {
 	
 	private static Adunion4Unity mInstance;
-	private readonly string AdndroidAdPackageName = "com.oldsdkcall.UnityCallOld";
+	private readonly string AndroidAdClassName = "com.oldsdkcall.UnityCallOld";
 	private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 	private readonly string AndroidPayClassName = "com.aug_payfunc_old.aug_paysdk_old.PayCallAugOld";
 	private AndroidJavaClass mAndroidAdClass;
@@ -26,7 +26,7 @@ public class Adunion4Unity
 	private void Init ()
 	{
 		if (null == mAndroidAdClass) {
-			mAndroidAdClass = new AndroidJavaClass (AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass (AndroidAdClassName);
 		}
 		if(null == mAndroidPayClass) {
 			mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
@@ -47,18 +47,18 @@ public class Adunion4Unity
 			this.mAndroidPayClass.CallStatic ("onCreate", mActivity);
 		}
 		{
-			var obj1 = new GameObject ();
-			obj1.name = "AdVedioCallBack";
-			SetHandleName (obj1.name);
-			obj1.AddComponent<AdVedioCallBack> ();
+			var videoCallbackObj = new GameObject ();
+			videoCallbackObj.name = "AdVedioCallBack";
+			SetHandleName (videoCallbackObj.name);
+			videoCallbackObj.AddComponent<AdVedioCallBack> ();
 		}
 		{
-			var obj2 = new GameObject ();
-			obj2.name = "PayCallback";
+			var payCallbackObj = new GameObject ();
+			payCallbackObj.name = "PayCallback";
 			if (mAndroidPayClass != null) {
-				this.mAndroidPayClass.CallStatic ("setHandleName", obj2.name);
+				this.mAndroidPayClass.CallStatic ("setHandleName", payCallbackObj.name);
 			}
-			obj2.AddComponent<AdPayCallback> ();
+			payCallbackObj.AddComponent<AdPayCallback> ();
 		}
 		RecordTimes ();
 	}
@@ -326,7 +326,7 @@ public class Adunion4Unity
 		//创建一个克隆对象。
 		NewgoldButtonObj = (GameObject)UnityEngine.Object.Instantiate (goldButtonObj, goldButtonObj.transform.position, goldButtonObj.transform.rotation);
 		if (goldButtonObj.transform.parent != null) {
-			Debug.Log ("+++ confirmClearPanel.transform.parent== " + goldButtonObj.transform.parent.name);
+			Debug.Log ("+++ goldButtonObj.transform.parent== " + goldButtonObj.transform.parent.name);
 			NewgoldButtonObj.transform.parent = goldButtonObj.transform.parent;
 		}
 		Debug.Log ("+++ local Scale== " + NewgoldButtonObj.transform.localScale);
