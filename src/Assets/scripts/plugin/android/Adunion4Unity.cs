@@ -183,8 +183,7 @@ public class Adunion4Unity
 		if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Began) {
 			float x = Input.GetTouch (0).position.x;
 			float y = Input.GetTouch (0).position.y;
-			bool flag;
-			flag = this.mAndroidAdClass.CallStatic<bool> ("checkVideoIconClick", x, y);
+			bool flag = this.mAndroidAdClass.CallStatic<bool> ("checkVideoIconClick", x, y);
 			Debug.Log ("+++ CheckInVideoIconArea : x: " + x + " y: " + y + "flag: " + flag);
 			return flag;
 		}
@@ -210,9 +209,7 @@ public class Adunion4Unity
 	//每日只能领取一次
 	public int GetBonusCount ()
 	{
-		int count;
-		count = PlayerPrefs.GetInt ("BonusCount", 0);
-		return count;
+		return PlayerPrefs.GetInt ("BonusCount", 0);
 	}
 
 	//检查时间，如果是第二天就可以进行设置
@@ -220,11 +217,10 @@ public class Adunion4Unity
 	{
 		DateTime currentTime = System.DateTime.Now;
 		string lastDateTime = PlayerPrefs.GetString ("LastBonusDataTime", "");
-		DateTime lastTime;
 		if (lastDateTime == "") {
 			return true;
 		}
-		lastTime = DateTime.Parse (lastDateTime);
+		DateTime lastTime = DateTime.Parse (lastDateTime);
 		if (currentTime.Month == lastTime.Month && currentTime.Day == lastTime.Day) {
 			return false;
 		}
@@ -252,25 +248,19 @@ public class Adunion4Unity
 	public int GetCashPurchaseTimes (int index)
 	{
 		Debug.Log ("+++ GetCashPurchaseTimes: " + index);
-		int times;
-		times = PlayerPrefs.GetInt ("CashPurchaseTimes" + index, 0);
-		return times;
+		return PlayerPrefs.GetInt ("CashPurchaseTimes" + index, 0);
 	}
 
 	public int GetGoldPurchaseTimes (int index)
 	{
 		Debug.Log ("+++ GetGoldPurchaseTimes: " + index);
-		int times;
-		times = PlayerPrefs.GetInt ("GoldPurchaseTimes" + index, 0);
-		return times;
+		return PlayerPrefs.GetInt ("GoldPurchaseTimes" + index, 0);
 	}
 
 	public int GetPackagePurchaseTimes (int index)
 	{
 		Debug.Log ("+++ GetPackagePurchaseTimes: " + index);
-		int times;
-		times = PlayerPrefs.GetInt ("PackagePurchaseTimes" + index, 0);
-		return times;
+		return PlayerPrefs.GetInt ("PackagePurchaseTimes" + index, 0);
 	}
 
 	public void AddCashPurchaseTimes (int index)
@@ -384,15 +374,12 @@ public class Adunion4Unity
 			AdVedioCallBack.Instance.itemKey = UnityEngine.Random.Range (1, 4);
 			switch(AdVedioCallBack.Instance.itemKey){
 			case 1:
-				AdVedioCallBack.Instance.itemKey = 1;
 				AdVedioCallBack.Instance.ShowDelayIcon ("grenade_Icon");
 				break;
 			case 2:
-				AdVedioCallBack.Instance.itemKey = 2;
 				AdVedioCallBack.Instance.ShowDelayIcon ("bloodbox_Icon");
 				break;
 			case 3:
-				AdVedioCallBack.Instance.itemKey = 3;
 				AdVedioCallBack.Instance.ShowDelayIcon ("boxcopper_Icon");
 				break;
 			}
